@@ -1,0 +1,325 @@
+using System;
+using System.Linq;
+using System.Text;
+using System;
+using System.Data;
+using System.Data.Sql;
+using System.Data.SqlClient;
+
+namespace clUtilities
+{
+    public class Utilities
+    {
+
+        public static void InitArrayFl(float[] flArray)
+        {
+            var iLoop = -1;
+
+            for (iLoop = 0; iLoop <= flArray.GetUpperBound(0); iLoop++)
+            {
+                flArray[iLoop] = -1E+35F;
+            }
+        }
+
+        public static void InitArrayD(double[] dblArray)
+        {
+            var iLoop = -1;
+
+            for (iLoop = 0; iLoop <= dblArray.GetUpperBound(0); iLoop++)
+            {
+                dblArray[iLoop] = -1.0000000409184788E+35;
+            }
+        }
+        
+        public static Int16 Asc(string String)
+        {
+            var chars = System.Text.Encoding.Default.GetBytes(String);
+            return chars[0];
+        }
+        
+        public static string Chr(int CharCode)
+        {
+            if ((CharCode > 255))
+            {
+                throw new System.ArgumentOutOfRangeException("CharCode", CharCode, "CharCode must be between 0 and 255.");
+            }
+            var chars = new byte[] { (System.Byte)CharCode };
+            return System.Text.Encoding.Default.GetString(chars);
+        }
+        
+        public static void FilterTable(ref DataTable myDTab, string strTarget, string strHeader, int iMaxFlag =0)
+        {
+            string strFilter = "";
+
+            if (iMaxFlag > 0)
+            {
+                strFilter = strHeader + " > " + "'" + strTarget + "'";
+            }
+            else if (iMaxFlag < 0)
+            {
+                strFilter = strHeader + " < " + "'" + strTarget + "'";
+            }
+            else
+            {
+                strFilter = strHeader + " <> " + "'" + strTarget + "'";
+            }
+
+            var arr_DR = myDTab.Select(strFilter);
+
+            foreach (DataRow DR in arr_DR) DR.Delete();
+            myDTab.AcceptChanges();
+        }
+        
+        public static void InitRoutine(ref string sError, ref long lngError)
+        {
+            sError = "";
+            lngError = 0;
+        }
+
+        public static void FindComponent(double ReferenceValue, double[] aVal, ref int J, ref int Jd, ref int Ju)
+        {
+            var i = -1;
+
+            for (i = aVal.GetLowerBound(0); i <= aVal.GetUpperBound(0); i++)
+            {
+                if (Math.Round(aVal[i] - ReferenceValue,4) == 0)
+                {
+                    Jd = i;
+                    Ju = i;
+                    break;
+                }
+                else
+                {
+                    if (aVal[i] < ReferenceValue && aVal[i + 1] > ReferenceValue)
+                    {
+                        Jd = i;
+                        Ju = i + 1;
+                        break;
+                    }
+                }
+            }
+
+            J = Math.Abs(aVal[Jd] - ReferenceValue) < Math.Abs(aVal[Ju] - ReferenceValue) ? Jd : Ju;
+        }
+        
+        public static double Get_YLinear(double X, double X1, double y1, double X2, double y2)
+        {
+            double dblSlope = -1.0000000409184788E+35;
+            double dblIntercept = -1.0000000409184788E+35;
+            double result = -1.0000000409184788E+35;
+
+            try
+            {
+                if (Math.Round(X1 - X2, 3) == 0)
+                {
+                    result = y1;
+                }
+                else
+                {
+                    dblSlope = (y1 - y2) / (X1 - X2);
+                    dblIntercept = y1 - dblSlope * X1;
+                    result = dblSlope * X + dblIntercept;
+                }
+
+                return result;
+            }
+            catch
+            {
+                return result;
+            }
+        }
+        
+        public static string DM(dynamic vIn, string sFormat = "", string sDS = "")
+        {
+            string TodoRuta = Convert.ToString(vIn);
+            string sOut = "";
+            string sPost = "";
+            string sPre = "";
+            var iLong = 0;
+            int iAux = 0;
+
+            if (string.IsNullOrEmpty(sDS))
+            {
+                sDS = System.Threading.Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+            }
+
+            if (sFormat.Length > 0)
+            {
+                sOut = vIn.ToString(sFormat);
+                return sOut;
+            }
+
+            if (TodoRuta.Contains("E"))
+            {
+                sOut = vIn.ToString("0.00E+00");
+                return sOut;
+            }
+
+            var A = TodoRuta.Split(new string[] { sDS }, StringSplitOptions.None);
+
+            if(string.IsNullOrEmpty(A[0]))
+            {
+                A[0] = "0";
+            }
+            sPre = Convert.ToString(Math.Abs(Convert.ToInt32(A[0])));
+            iLong = sPre.Length;
+
+            if (A.GetUpperBound(0) == 1) { sPost = A[1]; iAux = sPost.Length; }
+
+            switch (iLong)
+            {
+                case var @case when @case >= 4:
+
+                    sOut = vIn.ToString("0");
+                    break;
+                case 3:
+                    sOut = vIn.ToString("0.0");
+                    break;
+                case 2:
+                    sOut = vIn.ToString("0.00");
+                    break;
+                case 1:
+                    {
+                        if (sPre != "0")
+                        {
+                            sOut = vIn.ToString("0.00");
+                        }
+                        else
+                        {
+                            var vFindZeros = FindZeros(sPost);
+
+                            if (vFindZeros == 0)
+                            {
+                                sOut = vIn.ToString("0.000");
+                            }
+                            else if (vFindZeros >= 1)
+                            {
+                                sOut = vIn.ToString("0.00E+00");
+                            }
+                        }
+
+                        break;
+                    }
+            }
+
+            return sOut;
+        }
+
+        private static int FindZeros(string sPart)
+        {
+            int iAux = -1;
+            int iZeros = 0;
+
+            iAux = 1;
+            while (iAux <= sPart.Length)
+            {
+                if (sPart.Substring(iAux - 1, 1) != "0")
+                {
+                    iZeros = iAux - 1;
+                    break;
+                }
+                iAux = iAux + 1;
+            }
+
+            return iZeros;
+        }
+        
+        public static string ReplaceFirst(string text, string search, string replace)
+        {
+            int pos = text.IndexOf(search);
+
+            if (pos < 0)
+            {
+                return text;
+            }
+
+            return text.Substring(0, pos) + replace + text.Substring(pos + search.Length);
+        }
+        
+        public static T Iif<T>(bool cond, T left, T right)
+        {
+            return cond ? left : right;
+        }
+        
+        public static void CopyData(float[] flInput, ref float[] flTarget)
+        {
+            var loopTo = flInput.Length - 1;
+
+            for (int i = 0; i <= loopTo; i++)
+                flTarget[i] = flInput[i];
+        }
+
+        public static void SplitString(ref float[] flNum, string strNum, string sDecSep, string sDecSepForbid)
+        {
+            float flAux1 = -1E+35F;
+            float flAux2 = -1E+35F;
+            int i = -1;
+
+            string[] numbers = strNum.Split('/');
+
+            PassStringToFloat(numbers.First(), sDecSep, sDecSepForbid, out flAux1);
+
+            PassStringToFloat(numbers.Last(), sDecSep, sDecSepForbid, out flAux2);
+
+            Array.Resize(ref flNum, numbers.Length);
+
+            flNum[0] = flAux1;
+            i = 0;
+
+            do
+                PassStringToFloat(numbers[i], sDecSep, sDecSepForbid, out flNum[i++]);
+            while (flNum[i - 1] < flAux2);
+        }
+
+        public static void PassStringToDouble(string strIn, string sDecSep, string sDecSepForbid, out double dblOut)
+        {
+            dblOut = -1.0000000409184788E+35;
+
+            strIn = strIn.Replace(sDecSepForbid, sDecSep);
+            double.TryParse(strIn, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out dblOut);
+        }
+
+        public static void PassStringToFloat(string strIn, string sDecSep, string sDecSepForbid, out float flOut)
+        {
+            flOut = -1E+35F;
+
+            strIn = strIn.Replace(sDecSepForbid, sDecSep);
+            float.TryParse(strIn, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out flOut);
+        }
+        public static void PassStringToShort(string strIn, string sDecSep, string sDecSepForbid, out short shOut)
+        {
+            shOut = 0;
+
+            strIn = strIn.Replace(sDecSepForbid, sDecSep);
+            short.TryParse(strIn, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out shOut);
+        }
+
+        public static DataTable SortedDataTable(DataTable DT, string strColHed, string strDirection)
+        {
+            DT.DefaultView.Sort = strColHed + " " + strDirection;
+            DT = DT.DefaultView.ToTable();
+            return DT;
+        }
+
+        public static void SortArray(float[] flArray, string strDirection)
+        {
+            if (flArray.Length > 1)
+            {
+                System.Array.Sort(flArray);
+
+                if (strDirection.Equals("DESC", StringComparison.OrdinalIgnoreCase))
+                    System.Array.Reverse(flArray);
+            }
+        }
+        
+        public static void CheckDataTable(DataTable InDT, string sECode, ref long lngError, ref string sError)
+        {
+            if ((InDT == null || InDT.Rows.Count == 0))
+            {
+                lngError = 500000;
+                sError = cExceptions.FormatMessage("", sECode, null, null, -999);
+            }
+        }
+        
+    }
+}

@@ -1,0 +1,7 @@
+namespace clUtilities
+{
+    public class DeclConst
+    {
+        public const float flUNDEF = -1E+35F;
+    }
+}
