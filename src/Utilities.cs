@@ -33,7 +33,7 @@ namespace clUtilities
         
         public static Int16 Asc(string String)
         {
-            var chars = System.Text.Encoding.Default.GetBytes(String);
+            var chars = System.Text.Encoding.Latin1.GetBytes(String);
             return chars[0];
         }
         
@@ -44,12 +44,13 @@ namespace clUtilities
                 throw new System.ArgumentOutOfRangeException("CharCode", CharCode, "CharCode must be between 0 and 255.");
             }
             var chars = new byte[] { (System.Byte)CharCode };
-            return System.Text.Encoding.Default.GetString(chars);
+            return System.Text.Encoding.Latin1.GetString(chars);
         }
         
         public static void FilterTable(ref DataTable myDTab, string strTarget, string strHeader, int iMaxFlag =0)
         {
             string strFilter = "";
+            strTarget = strTarget.Replace("'", "''");
 
             if (iMaxFlag > 0)
             {
@@ -79,6 +80,7 @@ namespace clUtilities
         public static void FindComponent(double ReferenceValue, double[] aVal, ref int J, ref int Jd, ref int Ju)
         {
             var i = -1;
+            Jd = Ju = aVal.GetLowerBound(0);
 
             for (i = aVal.GetLowerBound(0); i <= aVal.GetUpperBound(0); i++)
             {
@@ -90,10 +92,10 @@ namespace clUtilities
                 }
                 else
                 {
-                    if (aVal[i] < ReferenceValue && aVal[i + 1] > ReferenceValue)
+                    if (aVal[i] < ReferenceValue && (i == aVal.GetUpperBound(0) || aVal[i + 1] > ReferenceValue))
                     {
                         Jd = i;
-                        Ju = i + 1;
+                        Ju = Math.Min(i + 1, aVal.GetUpperBound(0));
                         break;
                     }
                 }
@@ -161,7 +163,7 @@ namespace clUtilities
             {
                 A[0] = "0";
             }
-            sPre = Convert.ToString(Math.Abs(Convert.ToInt32(A[0])));
+            sPre = Convert.ToString(Math.Abs(Convert.ToDouble(A[0])));
             iLong = sPre.Length;
 
             if (A.GetUpperBound(0) == 1) { sPost = A[1]; iAux = sPost.Length; }

@@ -33,6 +33,8 @@ namespace clUtilities.Tests
         {
             Assert.Equal(65, Utilities.Asc("A"));
             Assert.Equal("A", Utilities.Chr(65));
+            Assert.Equal(233, Utilities.Asc("\u00e9"));
+            Assert.Equal("\u00e9", Utilities.Chr(233));
             Assert.Throws<ArgumentOutOfRangeException>(() => Utilities.Chr(256));
         }
 
@@ -45,6 +47,17 @@ namespace clUtilities.Tests
             var dt = Table(3, 1, 2);
             Utilities.FilterTable(ref dt, "2", "N", iMaxFlag);
             Assert.Equal(kept, Column(dt).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void FilterTableTakesATargetWithAQuote()
+        {
+            var dt = new DataTable();
+            dt.Columns.Add("S");
+            dt.Rows.Add("O'Brien");
+            dt.Rows.Add("Smith");
+            Utilities.FilterTable(ref dt, "O'Brien", "S");
+            Assert.Equal("O'Brien", Assert.Single(dt.Rows.Cast<DataRow>())["S"]);
         }
 
         [Fact]
@@ -79,6 +92,8 @@ namespace clUtilities.Tests
         [InlineData(20.0, 1, 1, 1)]
         [InlineData(22.0, 1, 2, 1)]
         [InlineData(28.0, 1, 2, 2)]
+        [InlineData(35.0, 2, 2, 2)]
+        [InlineData(5.0, 0, 0, 0)]
         public void FindComponentLocatesTheValue(double value, int jd, int ju, int j)
         {
             int J = -1, Jd = -1, Ju = -1;
@@ -101,6 +116,8 @@ namespace clUtilities.Tests
         [InlineData(0.123456, "", "0.123")]
         [InlineData(0.0123, "", "1.23E-02")]
         [InlineData(1.5E-10, "", "1.50E-10")]
+        [InlineData(3E+9, "", "3000000000")]
+        [InlineData(double.NaN, "", "NaN")]
         [InlineData(1.23456, "0.0000", "1.2346")]
         public void DMFormatsByMagnitude(double value, string sFormat, string expected)
         {
