@@ -17,7 +17,7 @@ namespace clUtilities
 
             for (iLoop = 0; iLoop <= flArray.GetUpperBound(0); iLoop++)
             {
-                flArray[iLoop] = -1E+35F;
+                flArray[iLoop] = DeclConst.flUNDEF;
             }
         }
 
@@ -27,7 +27,7 @@ namespace clUtilities
 
             for (iLoop = 0; iLoop <= dblArray.GetUpperBound(0); iLoop++)
             {
-                dblArray[iLoop] = -1.0000000409184788E+35;
+                dblArray[iLoop] = DeclConst.flUNDEF;
             }
         }
         
@@ -106,9 +106,9 @@ namespace clUtilities
         
         public static double Get_YLinear(double X, double X1, double y1, double X2, double y2)
         {
-            double dblSlope = -1.0000000409184788E+35;
-            double dblIntercept = -1.0000000409184788E+35;
-            double result = -1.0000000409184788E+35;
+            double dblSlope = DeclConst.flUNDEF;
+            double dblIntercept = DeclConst.flUNDEF;
+            double result = DeclConst.flUNDEF;
 
             try
             {
@@ -253,8 +253,8 @@ namespace clUtilities
 
         public static void SplitString(ref float[] flNum, string strNum, string sDecSep, string sDecSepForbid)
         {
-            float flAux1 = -1E+35F;
-            float flAux2 = -1E+35F;
+            float flAux1 = DeclConst.flUNDEF;
+            float flAux2 = DeclConst.flUNDEF;
             int i = -1;
 
             string[] numbers = strNum.Split('/');
@@ -275,7 +275,7 @@ namespace clUtilities
 
         public static void PassStringToDouble(string strIn, string sDecSep, string sDecSepForbid, out double dblOut)
         {
-            dblOut = -1.0000000409184788E+35;
+            dblOut = DeclConst.flUNDEF;
 
             strIn = strIn.Replace(sDecSepForbid, sDecSep);
             double.TryParse(strIn, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out dblOut);
@@ -283,7 +283,7 @@ namespace clUtilities
 
         public static void PassStringToFloat(string strIn, string sDecSep, string sDecSepForbid, out float flOut)
         {
-            flOut = -1E+35F;
+            flOut = DeclConst.flUNDEF;
 
             strIn = strIn.Replace(sDecSepForbid, sDecSep);
             float.TryParse(strIn, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out flOut);
