@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using System;
 using System.Data;
 using System.Data.Sql;
 using System.Data.SqlClient;
@@ -13,9 +12,7 @@ namespace clUtilities
 
         public static void InitArrayFl(float[] flArray)
         {
-            var iLoop = -1;
-
-            for (iLoop = 0; iLoop <= flArray.GetUpperBound(0); iLoop++)
+            for (var iLoop = 0; iLoop <= flArray.GetUpperBound(0); iLoop++)
             {
                 flArray[iLoop] = DeclConst.flUNDEF;
             }
@@ -23,9 +20,7 @@ namespace clUtilities
 
         public static void InitArrayD(double[] dblArray)
         {
-            var iLoop = -1;
-
-            for (iLoop = 0; iLoop <= dblArray.GetUpperBound(0); iLoop++)
+            for (var iLoop = 0; iLoop <= dblArray.GetUpperBound(0); iLoop++)
             {
                 dblArray[iLoop] = DeclConst.flUNDEF;
             }
@@ -79,10 +74,9 @@ namespace clUtilities
 
         public static void FindComponent(double ReferenceValue, double[] aVal, ref int J, ref int Jd, ref int Ju)
         {
-            var i = -1;
             Jd = Ju = aVal.GetLowerBound(0);
 
-            for (i = aVal.GetLowerBound(0); i <= aVal.GetUpperBound(0); i++)
+            for (var i = aVal.GetLowerBound(0); i <= aVal.GetUpperBound(0); i++)
             {
                 if (Math.Round(aVal[i] - ReferenceValue,4) == 0)
                 {
@@ -138,7 +132,6 @@ namespace clUtilities
             string sPost = "";
             string sPre = "";
             var iLong = 0;
-            int iAux = 0;
 
             if (string.IsNullOrEmpty(sDS))
             {
@@ -166,11 +159,11 @@ namespace clUtilities
             sPre = Convert.ToString(Math.Abs(Convert.ToDouble(A[0])));
             iLong = sPre.Length;
 
-            if (A.GetUpperBound(0) == 1) { sPost = A[1]; iAux = sPost.Length; }
+            if (A.GetUpperBound(0) == 1) { sPost = A[1]; }
 
             switch (iLong)
             {
-                case var @case when @case >= 4:
+                case >= 4:
 
                     sOut = vIn.ToString("0");
                     break;
@@ -209,10 +202,9 @@ namespace clUtilities
 
         private static int FindZeros(string sPart)
         {
-            int iAux = -1;
+            int iAux = 1;
             int iZeros = 0;
 
-            iAux = 1;
             while (iAux <= sPart.Length)
             {
                 if (sPart.Substring(iAux - 1, 1) != "0")
@@ -245,9 +237,7 @@ namespace clUtilities
         
         public static void CopyData(float[] flInput, ref float[] flTarget)
         {
-            var loopTo = flInput.Length - 1;
-
-            for (int i = 0; i <= loopTo; i++)
+            for (int i = 0; i < flInput.Length; i++)
                 flTarget[i] = flInput[i];
         }
 
@@ -255,7 +245,7 @@ namespace clUtilities
         {
             float flAux1 = DeclConst.flUNDEF;
             float flAux2 = DeclConst.flUNDEF;
-            int i = -1;
+            int i = 0;
 
             string[] numbers = strNum.Split('/');
 
@@ -266,7 +256,6 @@ namespace clUtilities
             Array.Resize(ref flNum, numbers.Length);
 
             flNum[0] = flAux1;
-            i = 0;
 
             do
                 PassStringToFloat(numbers[i], sDecSep, sDecSepForbid, out flNum[i++]);
