@@ -127,7 +127,7 @@ namespace clUtilities
         
         public static string DM(dynamic vIn, string sFormat = "", string sDS = "")
         {
-            string TodoRuta = Convert.ToString(vIn);
+            string sIn = Convert.ToString(vIn);
             string sOut = "";
             string sPost = "";
             string sPre = "";
@@ -144,13 +144,13 @@ namespace clUtilities
                 return sOut;
             }
 
-            if (TodoRuta.Contains("E"))
+            if (sIn.Contains("E"))
             {
                 sOut = vIn.ToString("0.00E+00");
                 return sOut;
             }
 
-            var A = TodoRuta.Split(new string[] { sDS }, StringSplitOptions.None);
+            var A = sIn.Split(new string[] { sDS }, StringSplitOptions.None);
 
             if(string.IsNullOrEmpty(A[0]))
             {
